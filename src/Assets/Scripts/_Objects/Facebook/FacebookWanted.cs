@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// Represents a facebook wanted poster.
+/// </summary>
+public class FacebookWanted : FacebookObject
+{
+	private float lastCallTime;
+
+    private bool logOnce = true;
+	
+	void Start()
+	{
+		lastCallTime = 0.0f;
+		CurrentFriendId = null;
+	}
+	
+	void Update()
+	{
+        if (FacebookManager.Instance == null)
+        {
+            //This should be replaced with a prefab that has not facebook related
+            // script
+            if (logOnce)
+            {
+                logOnce = false;
+            }
+            return;
+        }
+		if (FacebookManager.Instance.FriendsList != null 
+			&& Time.time - lastCallTime > 10.0f)
+		{
+			StartCoroutine(GetRandomFriendPhotoTexture());
+			lastCallTime = Time.time;
+		}
+
+	}
+	
+	public override void setTextureCallback(Texture2D tex) 
+	{
+		// Assuming a hard-coded order of "children" in model graph
+		transform.GetChild(0).renderer.material.mainTexture = tex;
+	}
+	
+	protected void OnCollisionEnter(Collision collision) 
+	{
+		if ("Ball".Equals(collision.gameObject.tag))
+		{
+			if (FacebookManager.Instance && !screenOnce)
+			{
+				requestScreenshotAndPost();
+				if(Camera.main.GetComponent<CameraController>() != null)
+				{
+					Camera.main.GetComponent<CameraController>().StopFollowing();
+				}
+			}
+		}
+	}
+}

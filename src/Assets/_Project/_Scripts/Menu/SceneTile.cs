@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SceneTile : Tile3D 
+{
+    public LevelManager.LevelSet SceneSetToLoad;
+
+    public override void DoSelectedAction()
+    {
+        MMenuCamera.GoToLevelSelection(SceneSetToLoad);
+    }
+}
