@@ -32,7 +32,7 @@ public class LevelItem : Clickable {
 		lockedTextureObject.renderer.enabled = false;		
 		LevelManager instance = LevelManager.Instance;
 		
-		if(levelSet == LevelManager.LevelSet.Primary) {
+		if(levelSet == LevelManager.LevelSet.One) {
 			sceneID = index + instance.StartLevel;	
 		} else {
 			sceneID = (34 + instance.StartLevel) + index;

@@ -1,0 +1,7 @@
+namespace ComingSoonMenuOptions
+{
+	public enum ComingSoonMenuEnum
+	{
+		None
+	}
+}

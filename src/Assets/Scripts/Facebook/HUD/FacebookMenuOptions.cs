@@ -1,0 +1,17 @@
+namespace FacebookMenuOptions
+{
+    public enum LoginMenuEnum
+    {
+        None,
+        Login,
+        CloseMenu
+    }
+
+    public enum ShareMenuEnum
+    {
+        None,
+        PostTrickShot,
+        PostTrickShotWithTag,
+        CloseMenu
+    }
+}
