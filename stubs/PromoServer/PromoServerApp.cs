@@ -41,7 +41,7 @@ public static class PromoServerApp
 	// Serves until the returned object is disposed
 	public static IDisposable Start(int port, string folder = null)
 	{
-		folder = Path.GetFullPath(folder ?? DefaultFolder());
+		folder = Path.GetFullPath(folder ?? DefaultFolder() ?? throw new DirectoryNotFoundException("promo folder not found"));
 		HttpListener listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();

@@ -27,6 +27,7 @@ namespace UnityEngine {
 	public class Animation : Behaviour {
 		List<AnimationState> states = new List<AnimationState>();
 		public AnimationClip clip { get; set; }
+		public bool playAutomatically { get; set; }
 		public AnimationState this[string name] => states.Find(s => s.name == name);
 		public bool isPlaying => states.Exists(s => s.playing);
 
@@ -71,6 +72,7 @@ namespace UnityEngine {
 				}
 			}
 		}
+		internal override void Awake() { if (playAutomatically) Play(); }
 		internal override void Cloned(Dictionary<object, object> map) {
 			states = states.ConvertAll(s => new AnimationState { name = s.name, clip = s.clip, weight = s.weight, enabled = s.enabled });
 		}

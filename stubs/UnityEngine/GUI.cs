@@ -53,6 +53,8 @@ namespace UnityEngine {
 		public static readonly List<DrawCall> DrawList = new List<DrawCall>();
 		static readonly Stack<Vector2> groups = new Stack<Vector2>();
 		static GUISkin current, defaultSkin;
+		// the controls the mouse went down on: a click is a press and a release on the same control, as in Unity
+		static readonly HashSet<string> pressed = new HashSet<string>();
 		public static Color color = Color.white;
 		public static int depth;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
@@ -66,9 +68,14 @@ namespace UnityEngine {
 			set { current = value; }
 		}
 
-		internal static void BeginFrame() { DrawList.Clear(); groups.Clear(); }
+		internal static void BeginFrame() {
+			DrawList.Clear();
+			groups.Clear();
+			if (Input.GetMouseButtonDown(0)) pressed.Clear();
+		}
 		internal static void ResetState() {
 			BeginFrame();
+			pressed.Clear();
 			current = defaultSkin = null;
 			color = Color.white;
 			depth = 0;
@@ -76,13 +83,16 @@ namespace UnityEngine {
 		}
 
 		static Vector2 Offset => groups.Count > 0 ? groups.Peek() : Vector2.zero;
-		// draws (records) the call; true when this frame's click (mouse released, y from the top) lies inside
+		// draws (records) the call; true when the mouse, pressed on this control, is released inside it (y from the top)
 		static bool Draw(string kind, GUIStyle style, string text, Rect r) {
 			Vector2 o = Offset;
 			r.x += o.x; r.y += o.y;
 			DrawList.Add(new DrawCall { Kind = kind, Style = style?.name ?? "", Text = text ?? "", Rect = r });
 			Vector3 m = Input.mousePosition;
-			return Input.GetMouseButtonUp(0) && r.Contains(new Vector2(m.x, Screen.height - m.y));
+			bool inside = r.Contains(new Vector2(m.x, Screen.height - m.y));
+			string id = kind + " " + style?.name + " " + text;
+			if (Input.GetMouseButtonDown(0) && inside) pressed.Add(id);
+			return Input.GetMouseButtonUp(0) && inside && pressed.Contains(id);
 		}
 
 		public static bool Button(Rect position, string text) => Draw("Button", null, text, position);
