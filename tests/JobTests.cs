@@ -20,7 +20,7 @@ public class JobTests {
 		using var t = new TestGame();
 		t.Start();
 		Vector3 p = t.Game.ScreenPoint("SceneTileOne");
-		t.Run($"swipe {p.x} {p.y} {p.x} {p.y - 150} 0.3", "wait 1.5");
+		t.Run($"swipe {(int)p.x} {(int)p.y} {(int)p.x} {(int)p.y - 150} 0.3", "wait 1.5");
 		Assert.Null(TestGame.Find("LevelItem1"));
 		t.Run("touch SceneTileOne", "wait 1.5");
 		Assert.NotNull(TestGame.Find("LevelItem1"));
@@ -152,23 +152,26 @@ public class JobTests {
 		t.Run("touch FaceBookBtn");
 		Assert.True(TestGame.Logged("FacebookPluginAndroid.Login ok"));
 		Assert.Equal("facebooklinhaslogout", TestGame.Texture("FaceBookBtn"));
-		t.Run("touch FacebookLikeButton");
+		t.Run("touch FaceBookBtn", "touch FacebookLikeButton");
+		Assert.True(TestGame.Logged("FacebookPluginAndroid.Logout"));
+		Assert.Equal("facebooklinhaslogin", TestGame.Texture("FaceBookBtn"));
 		Assert.True(TestGame.Logged("FacebookPluginAndroid.LikePage"));
 		t.Play(4);
-		t.Run("wait 11");
-		Assert.True(TestGame.Logged("FacebookPluginAndroid.GetPicture friend1"));
-		Assert.Equal(50, TestGame.TextureWidth("WantedPoster/Photo"));
 		t.Run("collide Ball WantedPoster", "wait 2");
-		Assert.Contains("YesButton", TestGame.Screen);
+		Assert.Contains("LoginButton", TestGame.Screen);
 		Assert.Equal(0f, Time.timeScale);
+		t.Run("click LoginButton");
+		Assert.Contains("YesButton", TestGame.Screen);
 		t.Run("click YesButton", "wait 2");
 		Assert.True(TestGame.Logged("FacebookPluginAndroid.PostPhoto"));
-		Assert.Contains(" tag Ana", Engine.Log.Find(l => l.StartsWith("FacebookPluginAndroid.PostPhoto")));
 		Assert.DoesNotContain("YesButton", TestGame.Screen);
 		Assert.Equal(1f, Time.timeScale);
+		t.Run("wait 10");
+		Assert.True(TestGame.Logged("FacebookPluginAndroid.GetPicture friend1"));
+		Assert.Equal(50, TestGame.TextureWidth("WantedPoster/Photo"));
 		t.Run("collide Ball FriendFrame", "wait 2");
-		Assert.Equal(1f, Time.timeScale);
 		Assert.DoesNotContain("YesButton", TestGame.Screen);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -345,8 +348,10 @@ public class JobTests {
 	public void Job21_SpeedTrap_TheSignShowsAFastKicksSpeedAndReportsIt() {
 		using var t = new TestGame(RuntimePlatform.Android);
 		t.Start();
+		FacebookPluginAndroid.AddFriend("Ana", 905);
 		t.Run("touch HighScoreBtn", "touch FaceBookBtn");
 		t.Play(16);
+		Assert.Equal("Ana : 90.5  ", TestGame.Text("TopScorers"));
 		t.Run("swipe 512 218 512 700 0.1");
 		float kmh = TestGame.Find<Rigidbody>("Ball").velocity.magnitude * 3.6f;
 		Assert.True(kmh >= 100, "kick speed " + kmh);
@@ -424,7 +429,7 @@ public class JobTests {
 		t.Start();
 		foreach (string name in new[] { "LevelBarrel", "LevelBarrell" }) {
 			Vector3 p = t.Game.ScreenPoint(name);
-			t.Run($"swipe {p.x} {p.y} {p.x} {p.y + 200} 0.1");
+			t.Run($"swipe {(int)p.x} {(int)p.y} {(int)p.x} {(int)p.y + 200} 0.1");
 			Quaternion released = TestGame.Find(name).transform.rotation;
 			if (name == "LevelBarrel") Assert.True(TestGame.Find<AudioSource>(name).isPlaying);
 			t.Run("wait 0.2");

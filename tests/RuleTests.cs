@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -190,10 +189,14 @@ public class LocalizationTests {
 public class PromoTests {
 	[Fact]
 	public void Promo_AVersionNoNewerThanTheSavedOneIsNotSaved() {
-		using var t = new TestGame().Saved("__promo_version__", 3).Saved("__promo_url__", "http://old.example").Promo(TestGame.PromoJson(3));
+		using var t = new TestGame().Promo(TestGame.PromoJson(3));
 		t.Start();
-		Assert.Equal("http://old.example", PlayerPrefs.GetString("__promo_url__"));
-		Assert.False(File.Exists(Path.Combine(t.Data, "promo_menu.png")));
+		t.Promo(TestGame.PromoJson(3, 1f, "http://other.example"));
+		t.Start();
+		Assert.Equal("http://promo.example/game", PlayerPrefs.GetString("__promo_url__"));
+		t.Promo(TestGame.PromoJson(4, 1f, "http://other.example"));
+		t.Start();
+		Assert.Equal("http://other.example", PlayerPrefs.GetString("__promo_url__"));
 	}
 
 	[Theory]

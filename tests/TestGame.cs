@@ -23,24 +23,24 @@ public sealed class TestGame : IDisposable {
 	}
 
 	// starts (or starts again, on the same data folder); returns what was printed
-	public string Start() => Game.Start(Data, port, platform, language);
+	public string Start() => NoScriptError(Game.Start(Data, port, platform, language));
 
 	// the saved game before a start (what an earlier run left)
 	public TestGame Saved(string key, object value) {
 		Application.persistentDataPath = Data;
 		Engine.Reset();
 		if (value is int i) PlayerPrefs.SetInt(key, i);
-		else if (value is float f) PlayerPrefs.SetFloat(key, f);
-		else PlayerPrefs.SetString(key, (string)value);
+		else PlayerPrefs.SetFloat(key, (float)value);
 		PlayerPrefs.Save();
 		return this;
 	}
 
-	// the promo server on a free loopback port, serving promo.json with that text and two textures
+	// the promo server on a free loopback port, serving promo.json with that text (changed on later calls) and two textures
 	public TestGame Promo(string json) {
 		string folder = Path.Combine(Data, "promo-server");
 		Directory.CreateDirectory(folder);
 		File.WriteAllText(Path.Combine(folder, "promo.json"), json);
+		if (promo != null) return this;
 		File.WriteAllBytes(Path.Combine(folder, "menu_promo.png"), new Texture2D(300, 150).EncodeToPNG());
 		File.WriteAllBytes(Path.Combine(folder, "level_promo.png"), new Texture2D(500, 100).EncodeToPNG());
 		var l = new TcpListener(IPAddress.Loopback, 0);
@@ -50,10 +50,16 @@ public sealed class TestGame : IDisposable {
 		promo = PromoServerApp.Start(port, folder);
 		return this;
 	}
-	public static string PromoJson(int id, float probability = 1f) =>
-		"{\"id\": " + id + ", \"menu_texture\": \"menu_promo.png\", \"level_texture\": \"level_promo.png\", \"promo_url\": \"http://promo.example/game\", \"promo_probability\": " + probability.ToString(System.Globalization.CultureInfo.InvariantCulture) + "}";
+	public static string PromoJson(int id, float probability = 1f, string url = "http://promo.example/game") =>
+		"{\"id\": " + id + ", \"menu_texture\": \"menu_promo.png\", \"level_texture\": \"level_promo.png\", \"promo_url\": \"" + url + "\", \"promo_probability\": " + probability.ToString(System.Globalization.CultureInfo.InvariantCulture) + "}";
 
-	public string Run(params string[] commands) => string.Concat(commands.Select(c => Game.Run(c)));
+	public string Run(params string[] commands) => NoScriptError(string.Concat(commands.Select(c => Game.Run(c))));
+	// a script's exception is logged by the engine and the frame goes on: fail on it here
+	static string NoScriptError(string printed) {
+		string error = Engine.Log.Find(l => l.StartsWith("Exception "));
+		Xunit.Assert.True(error == null, error);
+		return printed;
+	}
 
 	// loads a level scene as the level tiles do and closes its tip window
 	public string Play(int scene) {
