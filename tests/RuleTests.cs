@@ -241,3 +241,38 @@ public class RatePanelTests {
 		Assert.Null(TestGame.Find("RateUsBtn"));
 	}
 }
+
+public class ShareDialogTests {
+	[Fact]
+	public void AFailedLogin_ShowsTheConnectionError_AndClosingResumesWithoutPosting() {
+		using var t = new TestGame();
+		t.Start();
+		FacebookPluginAndroid.LoginFails = true;
+		t.Play(4);
+		t.Run("collide Ball WantedPoster", "wait 2", "click LoginButton");
+		Assert.Contains("ConnectionError", TestGame.Screen);
+		Assert.Contains("LoginButton", TestGame.Screen);
+		t.Run("click CloseButton", "wait 2");
+		Assert.DoesNotContain("LoginButton", TestGame.Screen);
+		Assert.False(TestGame.Logged("FacebookPluginAndroid.PostPhoto"));
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void AnUntickedTag_PostsWithoutTheFriend_AndNeverStopsAsking() {
+		using var t = new TestGame();
+		t.Start();
+		FacebookPluginAndroid.AddFriend("Ana");
+		t.Run("touch FaceBookBtn");
+		t.Play(4);
+		t.Run("wait 11", "collide Ball WantedPoster", "wait 2", "click TagButton", "click YesButton", "wait 2");
+		Assert.True(TestGame.Logged("FacebookPluginAndroid.PostPhoto"));
+		Assert.DoesNotContain(" tag ", Engine.Log.Find(l => l.StartsWith("FacebookPluginAndroid.PostPhoto")));
+		t.Play(4);
+		t.Run("collide Ball WantedPoster", "wait 2", "click NeverButton", "wait 2");
+		t.Play(4);
+		t.Run("collide Ball WantedPoster", "wait 2");
+		Assert.DoesNotContain("YesButton", TestGame.Screen);
+		Assert.Equal(1, TestGame.Count("FacebookPluginAndroid.PostPhoto"));
+	}
+}
