@@ -165,8 +165,8 @@ public class Game {
 	public static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no object " + name);
 	public static T Find<T>(string name) where T : Component => Find(name).GetComponent<T>();
 	public static int Scene(string name) {
-		for (int i = 0; i < Application.levelCount; i++) if (Scenes.LevelName(i) == name) return i;
-		throw new ArgumentException("no level " + name);
+		int i = Engine.SceneIndex(name);
+		return i >= 0 ? i : throw new ArgumentException("no level " + name);
 	}
 	static float F(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 	static T Parse<T>(string s) where T : struct => Enum.TryParse(s, true, out T v) ? v : throw new ArgumentException("unknown " + typeof(T).Name + " " + s);

@@ -50,8 +50,8 @@ public static class Scenes {
 		go.With<AudioSource>(a => { a.clip = Clip(clip); a.loop = loop; a.playOnAwake = false; });
 	static GameObject Rend(this GameObject go, string tex = null) =>
 		go.With<Renderer>(r => r.sharedMaterial = new Material { mainTexture = tex != null ? Tex(tex) : null });
-	static GameObject Body(this GameObject go, bool gravity = true, float drag = 0) =>
-		go.With<Rigidbody>(b => { b.useGravity = gravity; b.drag = drag; });
+	static GameObject Body(this GameObject go, bool gravity = true, float drag = 0, float mass = 1) =>
+		go.With<Rigidbody>(b => { b.useGravity = gravity; b.drag = drag; b.mass = mass; });
 	static GameObject Text(this GameObject go, Strings.Id? id = null) {
 		go.With<TextMesh>().Rend();
 		return id == null ? go : go.With<Localized3DText>(t => t.stringId = id.Value);
@@ -266,7 +266,7 @@ public static class Scenes {
 		case "024_balloons":
 		case "051_flying_car":
 			for (int i = 1; i <= (name == "024_balloons" ? 5 : 2); i++)
-				Prop("Balloon" + i, 2 * i - 6, 3, 15).Body(false).With<BalloonController>(b => { b.BlownBalloonPrefab = blownBalloon; b.BalloonParticles = balloonParticles; });
+				Prop("Balloon" + i, 2 * i - 6, 3, 15).Body(false, 1, 0.02f).With<BalloonController>(b => { b.BlownBalloonPrefab = blownBalloon; b.BalloonParticles = balloonParticles; });
 			break;
 		case "030_paint_barrel":
 			Prop("PaintBarrel", 0, 0, 14, null, "roll").With<PaintBarrelRolling>();

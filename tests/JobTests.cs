@@ -324,6 +324,10 @@ public class JobTests {
 		t.Kick();
 		t.Run("enter Crate CarTrunk", "wait 0.5");
 		Assert.Contains("FailedImage", TestGame.Screen);
+		t.Play(26);
+		Vector3 start = TestGame.Find("Balloon1").transform.position;
+		t.Run("wait 10");
+		Assert.True(Vector3.Distance(start, TestGame.Find("Balloon1").transform.position) > 0.5f);
 	}
 
 	[Fact]
@@ -337,6 +341,8 @@ public class JobTests {
 		t.Run("exit Ball BulletTime");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(TestGame.Find<Camera>("CollisionCamera").enabled);
+		t.Run("enter Ball BulletTime");
+		Assert.Equal(1f, Time.timeScale);
 		t.Play(54);
 		t.Run("enter Ball DominoTrigger");
 		Assert.True(TestGame.Find<Camera>("CollisionCamera").enabled);

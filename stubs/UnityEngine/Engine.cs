@@ -120,6 +120,7 @@ namespace UnityEngine {
 
 		// physics messages the stand-in does not simulate
 		public static void Collide(GameObject a, GameObject b, Vector3 relativeVelocity) {
+			if (ColliderOff(a) || ColliderOff(b)) return;
 			SendPhysics(a, "OnCollisionEnter", CollisionWith(b, relativeVelocity));
 			SendPhysics(b, "OnCollisionEnter", CollisionWith(a, relativeVelocity));
 		}
@@ -128,9 +129,15 @@ namespace UnityEngine {
 			return new Collision { gameObject = o, collider = c, transform = o.transform, rigidbody = c != null ? c.attachedRigidbody : o.rigidbody, relativeVelocity = v };
 		}
 		public static void Trigger(GameObject a, GameObject b, bool enter) {
+			if (ColliderOff(a) || ColliderOff(b)) return;
 			string msg = enter ? "OnTriggerEnter" : "OnTriggerExit";
 			SendPhysics(a, msg, b.GetComponent<Collider>());
 			SendPhysics(b, msg, a.GetComponent<Collider>());
+		}
+		// a disabled collider takes no part in collisions or triggers
+		static bool ColliderOff(GameObject o) {
+			var c = o.GetComponent<Collider>();
+			return c != null && !c.enabled;
 		}
 		static void SendPhysics(GameObject go, string msg, object arg) {
 			if (go == null || !go.active) return;
@@ -176,7 +183,7 @@ namespace UnityEngine {
 			pendingLevel = index;
 			pendingAdditive = additive;
 		}
-		internal static int SceneIndex(string name) => scenes.FirstOrDefault(s => s.Value.Key == name, new KeyValuePair<int, KeyValuePair<string, Action>>(-1, default)).Key;
+		public static int SceneIndex(string name) => scenes.FirstOrDefault(s => s.Value.Key == name, new KeyValuePair<int, KeyValuePair<string, Action>>(-1, default)).Key;
 		static void LoadNow(int index, bool additive) {
 			var scene = scenes[index];
 			Record((additive ? "LoadLevelAdditive " : "LoadLevel ") + index + " " + scene.Key);
