@@ -325,9 +325,10 @@ public class JobTests {
 		t.Run("enter Crate CarTrunk", "wait 0.5");
 		Assert.Contains("FailedImage", TestGame.Screen);
 		t.Play(26);
-		Vector3 start = TestGame.Find("Balloon1").transform.position;
+		var start = new Vector3[5];
+		for (int i = 0; i < 5; i++) start[i] = TestGame.Find("Balloon" + (i + 1)).transform.position;
 		t.Run("wait 10");
-		Assert.True(Vector3.Distance(start, TestGame.Find("Balloon1").transform.position) > 0.5f);
+		for (int i = 0; i < 5; i++) Assert.True(Vector3.Distance(start[i], TestGame.Find("Balloon" + (i + 1)).transform.position) > 0.5f);
 	}
 
 	[Fact]
