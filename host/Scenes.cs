@@ -210,6 +210,7 @@ public static class Scenes {
 			GameObject crate = Prop("Crate", -2, 0, 8, null, null).With<CollisionAudio>(c => c.HitByBallClip = c.FallOnFloorClip = c.HitBySameClip = c.HitByOtherClip = Clip("hit"));
 			Prop("CrateLid", 0, 0.6f, 0, crate, null).With<CollisionAudioChild>();
 			GameObject shelf = Prop("Shelf", 2, 0, 8).With<AudioPlayer>();
+			Obj("ShelfBoard", V(0, 0.3f, 0), shelf).With<MeshCollider>();
 			Prop("Bottle1", -0.3f, 0.6f, 0, shelf, null).Body();
 			Prop("Bottle2", 0.3f, 0.6f, 0, shelf, null).Body();
 			Prop("Bin", -3, 0, 12).With<StandardHitByBallSound>();

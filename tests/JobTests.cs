@@ -160,6 +160,7 @@ public class JobTests {
 		t.Run("collide Ball WantedPoster", "wait 2");
 		Assert.Contains("LoginButton", TestGame.Screen);
 		Assert.Equal(0f, Time.timeScale);
+		Assert.True(TestGame.Logged("ReadPixels 0,0 1024x768"));
 		t.Run("click LoginButton");
 		Assert.Contains("YesButton", TestGame.Screen);
 		t.Run("click YesButton", "wait 2");
@@ -172,6 +173,13 @@ public class JobTests {
 		t.Run("collide Ball FriendFrame", "wait 2");
 		Assert.DoesNotContain("YesButton", TestGame.Screen);
 		Assert.Equal(1f, Time.timeScale);
+		// the share dialog's pause stops the sheet's cloth until it closes
+		t.Play(7);
+		FacebookManager.Instance.RequestScreenshotAndPost(null);
+		t.Run("wait 2");
+		Assert.False(TestGame.Find<Cloth>("Sheet").enabled);
+		t.Run("click NoButton", "wait 2");
+		Assert.True(TestGame.Find<Cloth>("Sheet").enabled);
 	}
 
 	[Fact]
@@ -278,6 +286,9 @@ public class JobTests {
 		Assert.Equal(1f, Time.timeScale);
 		t.Run("click ResetButton");
 		Assert.DoesNotContain("TipPanel", TestGame.Screen);
+		var tip = new LevelTipMenu(new GUISkin());
+		tip.Initialize("level_without_tip");
+		Assert.False(tip.LevelHasTexture());
 	}
 
 	[Fact]
@@ -317,6 +328,8 @@ public class JobTests {
 		t.Run("collide Ball Crate", "collide Ball Bell");
 		Assert.Contains(TestGame.Find("Crate").GetComponentsInChildren<AudioSource>(), a => a.isPlaying);
 		Assert.True(TestGame.Logged("FlurryPluginAndroid.LogEvent UnlockAchievement " + AchievementsIds.BELL_RING));
+		t.Run("collide Ball Bottle2");
+		Assert.True(TestGame.Find<AudioSource>("Shelf").isPlaying);
 		t.Play(7);
 		t.Run("collide Ball Luminaria");
 		Assert.False(TestGame.Find<Renderer>("LuminariaVidros05").enabled);
@@ -329,6 +342,10 @@ public class JobTests {
 		for (int i = 0; i < 5; i++) start[i] = TestGame.Find("Balloon" + (i + 1)).transform.position;
 		t.Run("wait 10");
 		for (int i = 0; i < 5; i++) Assert.True(Vector3.Distance(start[i], TestGame.Find("Balloon" + (i + 1)).transform.position) > 0.5f);
+		AudioClip pop = TestGame.Find<AudioSource>("Balloon1").clip;
+		t.Run("collide Ball Balloon1");
+		Assert.Null(TestGame.Find("Balloon1"));
+		Assert.Contains(Object.FindSceneObjectsOfType(typeof(AudioSource)), o => o is AudioSource a && a.clip == pop && a.isPlaying && a.name != "Ball");
 	}
 
 	[Fact]
@@ -428,6 +445,9 @@ public class JobTests {
 		string printed = t.Run("click Reset");
 		Assert.Contains("LoadLevel 5", printed);
 		Assert.Equal(Vector3.zero, TestGame.Find("Ball").transform.position);
+		t.Run("swipe 512 358 512 358 0.5");
+		Rigidbody ball = TestGame.Find<Rigidbody>("Ball");
+		Assert.InRange(ball.velocity.magnitude, 1f, TestGame.Find<BallTester>("Ball").TestKickForce / ball.mass);
 	}
 
 	[Fact]

@@ -17,6 +17,7 @@ public class KickTests {
 		Assert.Equal(trick, TestGame.Screen.Contains("PlusPanel"));
 		Assert.Equal(trick, TestGame.Logged("GameServicesPluginAndroid.unlockIncrementalAchievement " + AchievementsIds.TRICKY_SHOT_KICKS_BEGINNER_ID));
 		if (trick) Assert.Equal("Trick Shot!", TestGame.Text("PopupMessageComponent(Clone)"));
+		if (trick) Assert.Equal(TestGame.Find<Level>("LevelObject").TrickPopupOffset, TestGame.Find("Main Camera/PopupMessageComponent(Clone)").transform.localPosition);
 		t.Run("enter Ball Goal", "wait 4");
 		Assert.Contains("ScorePointsLabel \"" + score + "\"", TestGame.Screen);
 	}

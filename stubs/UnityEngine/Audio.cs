@@ -29,6 +29,16 @@ namespace UnityEngine {
 			playCount++;
 		}
 		public void Stop() => isPlaying = false;
+		// a source of its own at the point, gone when the clip has played
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) {
+			var go = new GameObject("One shot audio");
+			go.transform.position = position;
+			AudioSource source = go.AddComponent<AudioSource>();
+			source.clip = clip;
+			source.volume = volume;
+			source.Play();
+			Destroy(go, clip != null ? clip.length : 0);
+		}
 		public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
 		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) playCount++; }
 		internal override void Awake() { if (playOnAwake) Play(); }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: cameras (a fixed projection), renderers and their visibility, materials, textures (PNG sizes), fonts, text meshes, trails, particle emitters.
+// Stand-in for the Unity engine: cameras (a fixed projection), renderers and their visibility, materials, textures (PNG sizes, screen reads recorded), fonts, text meshes, trails, particle emitters.
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -95,6 +95,9 @@ namespace UnityEngine {
 			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
 			return true;
 		}
+		// no renderer: the screen read is recorded, the pixels stay blank
+		public void ReadPixels(Rect source, int destX, int destY) => Engine.Record("ReadPixels " + source.x + "," + source.y + " " + source.width + "x" + source.height);
+		public void Apply() { }
 		// a blank (transparent) PNG of the texture's size
 		public byte[] EncodeToPNG() {
 			var raw = new MemoryStream();

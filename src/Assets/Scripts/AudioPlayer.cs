@@ -62,10 +62,10 @@ public class AudioPlayer : MonoBehaviour {
 				{
 					if(!collider.isTrigger || collider.rigidbody != null)
 					{
-						if(collider.GetType() == typeof(MeshCollider) && !((MeshCollider)collider).convex)
-							break;
+						// a non-convex mesh gets no trigger, its siblings and children still do
+						bool concaveMesh = collider.GetType() == typeof(MeshCollider) && !((MeshCollider)collider).convex;
 						
-						if(child.gameObject.GetComponent<AudioTrigger>() == null)
+						if(!concaveMesh && child.gameObject.GetComponent<AudioTrigger>() == null)
 						{
 							child.gameObject.AddComponent<AudioTrigger>();
 						}

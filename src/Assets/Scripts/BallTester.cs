@@ -163,6 +163,8 @@ public class BallTester : AbstractBall {
 							}else {
 								//Raycast to near direction
 								KickDirect (rayStart);
+								//once per press
+								waitforup = true;
 							}
 						}else if(currentState == Ballstate.Kick) {
 							//Raycast to near direction

@@ -128,6 +128,8 @@ public class FacebookManager : MonoBehaviour
 	private void OnAppReadyForScreenshot()
 	{
 		screenshot = new Texture2D(Screen.width, Screen.height);
+		screenshot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+		screenshot.Apply();
 		loginFailed = false;
 		dialogState = isTokenSet() ? DialogState.Share : DialogState.Login;
 	}

@@ -27,9 +27,9 @@ public class BalloonController : MonoBehaviour {
 	{
 		if ("Ball".Equals(collision.gameObject.tag))
 		{
-			//play the collision sound effect
+			//play the collision sound effect where the balloon was, as the balloon goes away now
 			if (AudioManager.Instance && AudioManager.Instance.IsSoundEnabled() && MyAudio && !MyAudio.isPlaying){
-				MyAudio.Play();
+				AudioSource.PlayClipAtPoint(MyAudio.clip, transform.position, MyAudio.volume);
 			}
 			
 			if (BlownBalloonPrefab){

@@ -338,7 +338,7 @@ public class Level : MonoBehaviour
         var mainCamObj = GameObject.Find("Main Camera");
         popTextObj.GetComponentInChildren<TextMesh>().text = message;
         popTextObj.transform.parent = mainCamObj.transform;
-        popTextObj.transform.position = TrickPopupOffset;
+        popTextObj.transform.localPosition = TrickPopupOffset;
     }
 
     private void SwitchPlayState(LevelPlayState playState)

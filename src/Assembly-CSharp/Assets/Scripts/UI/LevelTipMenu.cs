@@ -87,9 +87,9 @@ public class LevelTipMenu : HudMenu<LevelManager.MenuResult> {
         panelStyle.normal.background = levelTexture;
 
         // figure out the desired width & height
-        // the level frame width/height
-        float  panelWidth  = panelStyle.normal.background.width * imageScale;
-        float  panelHeight = panelStyle.normal.background.height * imageScale;
+        // the level frame width/height (none when the level has no tip image)
+        float  panelWidth  = levelTexture != null ? panelStyle.normal.background.width * imageScale : 0f;
+        float  panelHeight = levelTexture != null ? panelStyle.normal.background.height * imageScale : 0f;
 
         // figure out the position
         panelRect = new Rect( borderRect.x + (87f * imageScale), borderRect.y + (130f * imageScale), panelWidth, panelHeight );

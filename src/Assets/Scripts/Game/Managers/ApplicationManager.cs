@@ -190,7 +190,7 @@ public class ApplicationManager : MonoBehaviour
     {
         float step = Time.timeScale / 10f;
 
-        for(int i=0;i<10;i++)
+        for(int i=0;i<9;i++)
         {
             SetTimeScale(Time.timeScale - step);
             yield return new WaitForSeconds((t / 10f) * Time.timeScale);
@@ -198,9 +198,10 @@ public class ApplicationManager : MonoBehaviour
                 OnAppReadyForScreenshot();
         }
 
-        SetTimeScale(0.0f);
-
+        // the last step to zero is the pause itself, so it is not skipped as already paused
         PauseGame();
+
+        SetTimeScale(0.0f);
 
         yield break;
     }
