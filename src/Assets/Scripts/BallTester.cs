@@ -515,8 +515,8 @@ public class BallTester : AbstractBall {
 	}
 	
 	private float PointToLineDistance (Vector2 A, Vector2 B, Vector2 P) {
-		float distanceABsq = Mathf.Sqrt((B.x-A.x)*(B.x-A.x) + (B.y-A.y)*(B.y-A.y));
-		return Mathf.Abs( (P.x-A.x)*(B.y-A.y)-(P.y-A.y)*(B.x-A.x) ) / distanceABsq;
+		float distanceAB = Mathf.Sqrt((B.x-A.x)*(B.x-A.x) + (B.y-A.y)*(B.y-A.y));
+		return Mathf.Abs( (P.x-A.x)*(B.y-A.y)-(P.y-A.y)*(B.x-A.x) ) / distanceAB;
 	}
 	
 	private Vector2 mirrorGesturePoints (Vector2 sPos, Vector2 fPos) {

@@ -2,19 +2,19 @@ using UnityEngine;
 
 public class TopScorers : MonoBehaviour {
 
-	private TextMesh t;
+	private TextMesh scoresText;
 	
 	// Use this for initialization
 	void Start () 
 	{
-		this.t = GetComponent<TextMesh>();
-		t.text = "\n";
+		this.scoresText = GetComponent<TextMesh>();
+		scoresText.text = "\n";
 	}
 	
 	// Update is called once per frame
 	void Update () {
 	
-		if((FacebookManager.Instance.TopScoreList != null) && (this.t.text.Length < 3))
+		if((FacebookManager.Instance.TopScoreList != null) && (this.scoresText.text.Length < 3))
 		{
 			string friendsString = string.Empty;
 
@@ -36,7 +36,7 @@ public class TopScorers : MonoBehaviour {
 				friendsString += "  ";
 			}
 
-			t.text = friendsString;
+			scoresText.text = friendsString;
 		}
 	}
 }

@@ -25,10 +25,10 @@ public class YourSpeedSign : MonoBehaviour {
 
 			if(SocialManager.Instance != null && speed > SocialManager.Instance.getGameCenterScore(Social.localUser.id, SocialManager.SpeedLimitLBID))
 			{
-				long s3 = Mathf.RoundToInt(speed);
-				SocialManager.Instance.ReportScore((long)s3, SocialManager.SpeedLimitLBID);
+				long roundedSpeed = Mathf.RoundToInt(speed);
+				SocialManager.Instance.ReportScore((long)roundedSpeed, SocialManager.SpeedLimitLBID);
 
-				if(s3 >= 100)
+				if(roundedSpeed >= 100)
 					SocialManager.Instance.UnlockAchievement(AchievementsIds.POWER_KICKER_100);
 
 				var dict = new Dictionary<string, string>();

@@ -168,12 +168,12 @@ public class PauseMenu: HudMenu<LevelManager.MenuResult> {
 		//always load the ad texture from the texture keeper (it could be in-house or promo level)
 		AdTexture = LevelManager.Instance.getAdTexture(false);
 		this.adType = LevelManager.Instance.getCurrentAdType();
-		float ToadRunAdScale = AdTexture.width * ImageScale;
-		float ToadRunAdHeightScale =  AdTexture.height * ImageScale;
+		float adWidthScale = AdTexture.width * ImageScale;
+		float adHeightScale =  AdTexture.height * ImageScale;
 		adRect = new Rect(imageRect.x + (129.0f*ImageScale),
 		                  imageRect.y + (574.0f*ImageScale),
-		                  ToadRunAdScale,
-		                  ToadRunAdHeightScale);
+		                  adWidthScale,
+		                  adHeightScale);
 	}
 	
 	public override LevelManager.MenuResult OnPaint() {

@@ -94,10 +94,10 @@ public class LevelDoneMenu : HudMenu<LevelManager.MenuResult> {
         GUI.skin = failedSkin;
 
         // the main box with the border frame
-        GUIStyle borderiFrameStyle = failedSkin.GetStyle( "box" );
-        borderiFrameStyle.normal.background = borderFrameTexture;
-        int borderFrameWidth = borderiFrameStyle.normal.background.width;
-        int borderFrameHeight = borderiFrameStyle.normal.background.height;
+        GUIStyle borderFrameStyle = failedSkin.GetStyle( "box" );
+        borderFrameStyle.normal.background = borderFrameTexture;
+        int borderFrameWidth = borderFrameStyle.normal.background.width;
+        int borderFrameHeight = borderFrameStyle.normal.background.height;
 
         // border scale is how much we need it to be resized
         float imageScale = UpdateImageScale( borderFrameWidth, borderFrameHeight, Screen.width, Screen.height );
@@ -213,10 +213,10 @@ public class LevelDoneMenu : HudMenu<LevelManager.MenuResult> {
         GUI.skin = successSkin;
 
         // the main box with the border frame
-        GUIStyle borderiFrameStyle = successSkin.GetStyle( "box" );
-        borderiFrameStyle.normal.background = borderFrameTexture;
-        int borderFrameWidth = borderiFrameStyle.normal.background.width;
-        int borderFrameHeight = borderiFrameStyle.normal.background.height;
+        GUIStyle borderFrameStyle = successSkin.GetStyle( "box" );
+        borderFrameStyle.normal.background = borderFrameTexture;
+        int borderFrameWidth = borderFrameStyle.normal.background.width;
+        int borderFrameHeight = borderFrameStyle.normal.background.height;
 
         // border scale is how much we need it to be resized
         float imageScale = HUDUtils.DetermineImageScale( borderFrameWidth, borderFrameHeight, Screen.width, Screen.height );

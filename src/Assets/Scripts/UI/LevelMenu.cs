@@ -121,20 +121,20 @@ public class LevelMenu : HudMenu<LevelManager.MenuResult> {
         float imageScale = this.ImageScale;
 
         // setup reset button
-        GUIStyle pauseStyle = skin.GetStyle( "ResetButton" );
-        float btnWidth = pauseStyle.normal.background.width * imageScale;
-        float btnHeight = pauseStyle.normal.background.height * imageScale;
+        GUIStyle resetStyle = skin.GetStyle( "ResetButton" );
+        float btnWidth = resetStyle.normal.background.width * imageScale;
+        float btnHeight = resetStyle.normal.background.height * imageScale;
         resetBtnRect = new Rect( Screen.width - (45f * imageScale) - btnWidth, (25f + AdOffset) * imageScale, btnWidth, btnHeight );
 
-        GUIStyle resetStyle = skin.GetStyle( "PauseButton" );
-        float resetWidth = resetStyle.normal.background.width * imageScale;
-        float resetHeight = resetStyle.normal.background.height * imageScale;
-        pauseBtnRect = new Rect( resetBtnRect.x - resetWidth - (10f * imageScale), resetBtnRect.center.y - resetHeight / 2, resetWidth, resetHeight );
+        GUIStyle pauseStyle = skin.GetStyle( "PauseButton" );
+        float pauseWidth = pauseStyle.normal.background.width * imageScale;
+        float pauseHeight = pauseStyle.normal.background.height * imageScale;
+        pauseBtnRect = new Rect( resetBtnRect.x - pauseWidth - (10f * imageScale), resetBtnRect.center.y - pauseHeight / 2, pauseWidth, pauseHeight );
 
-        GUIStyle startStyle = skin.GetStyle( "SkipButton" );
-        float startWidth = startStyle.normal.background.width * imageScale;
-        float startHeight = startStyle.normal.background.height * imageScale;
-        skipBtnRect = new Rect( pauseBtnRect.x - (startWidth + (30f * imageScale)), resetBtnRect.center.y - startHeight / 2, startWidth, startHeight );
+        GUIStyle skipStyle = skin.GetStyle( "SkipButton" );
+        float skipWidth = skipStyle.normal.background.width * imageScale;
+        float skipHeight = skipStyle.normal.background.height * imageScale;
+        skipBtnRect = new Rect( pauseBtnRect.x - (skipWidth + (30f * imageScale)), resetBtnRect.center.y - skipHeight / 2, skipWidth, skipHeight );
 
         // setup score panel
         GUIStyle scorePanelStyle = skin.GetStyle( "ScorePanel" );
@@ -226,15 +226,15 @@ public class LevelMenu : HudMenu<LevelManager.MenuResult> {
             // save the old matrix
             Matrix4x4 matrix = GUI.matrix;
 
-            float tmpVal = 0;
+            float scaleValue = 0;
             if( plusEaseState == EaseEnum.EASE_OUT ) {
-                tmpVal = Bounce.EaseOut( plusScaleCounter++, 0.1f, 1f, plusBounceDuration );
+                scaleValue = Bounce.EaseOut( plusScaleCounter++, 0.1f, 1f, plusBounceDuration );
             }
             else {
-                tmpVal = Bounce.EaseIn( plusScaleCounter++, 1f, -1f, plusBounceDuration );
+                scaleValue = Bounce.EaseIn( plusScaleCounter++, 1f, -1f, plusBounceDuration );
             }
 
-            Vector2 scale = new Vector2( tmpVal, tmpVal );
+            Vector2 scale = new Vector2( scaleValue, scaleValue );
 
             // set pivot point
             GUIUtility.ScaleAroundPivot( scale, plusRect.center );

@@ -62,21 +62,21 @@ public class LevelTipMenu : HudMenu<LevelManager.MenuResult> {
         backgroundRect = new Rect( 0, 0, Screen.width, Screen.height );
 
         // the main box with the border frame
-        GUIStyle borderiFrameStyle = skin.GetStyle( "BorderFramePanel" );
-        borderiFrameStyle.normal.background = borderFrameTexture;
+        GUIStyle borderFrameStyle = skin.GetStyle( "BorderFramePanel" );
+        borderFrameStyle.normal.background = borderFrameTexture;
         // border scale is how much we need it to be resized in order to fit with the aspect ratio
         // its usually uniform in x & y
         // determine the ratio it fits in screen space
         float imageScale = UpdateImageScale(
-                                borderiFrameStyle.normal.background.width,
-                                borderiFrameStyle.normal.background.height,
+                                borderFrameStyle.normal.background.width,
+                                borderFrameStyle.normal.background.height,
                                 Screen.width,
                                 Screen.height );
 
         // figure out the desired width & height
         // the border frame width/height
-        float  borderWidth  = borderiFrameStyle.normal.background.width * imageScale;
-        float  borderHeight = borderiFrameStyle.normal.background.height * imageScale;
+        float  borderWidth  = borderFrameStyle.normal.background.width * imageScale;
+        float  borderHeight = borderFrameStyle.normal.background.height * imageScale;
 
         // figure out the position
         borderRect = new Rect( (Screen.width - borderWidth) / 2,
