@@ -57,7 +57,7 @@ public class AudioManager : MonoBehaviour
 	{
 		PlayerPrefs.SetInt(AudioManager.SOUND_ENABLED_KEY, 1);
 		PlayerPrefs.Save();
-		AudioListener.volume = (float) PlayerPrefs.GetInt(AudioManager.SOUND_VOLUME_KEY, 100);
+		AudioListener.volume = PlayerPrefs.GetInt(AudioManager.SOUND_VOLUME_KEY, 100);
 				
 		if (this.OnSoundEnabled != null) this.OnSoundEnabled();
 	}
@@ -79,7 +79,7 @@ public class AudioManager : MonoBehaviour
 	{
 		if (IsSoundEnabled())
 		{
-			AudioListener.volume = (float) PlayerPrefs.GetInt(AudioManager.SOUND_VOLUME_KEY, 100);
+			AudioListener.volume = PlayerPrefs.GetInt(AudioManager.SOUND_VOLUME_KEY, 100);
 		
 			if (this.OnSoundEnabled != null) this.OnSoundEnabled();
 		}

@@ -939,11 +939,11 @@ public class LevelManager : MonoBehaviour, Level.Observer {
         }
         else if (index == (int)AdType.GoldenBall)
         {
-            texture = Strings.LoadLocalizedResource("Images/Ads/ad" + (int)index, typeof(Texture2D)) as Texture2D;
+            texture = Strings.LoadLocalizedResource("Images/Ads/ad" + index, typeof(Texture2D)) as Texture2D;
         }
         else
         {
-            texture = Resources.Load("Images/Ads/ad" + (int)index) as Texture2D;
+            texture = Resources.Load("Images/Ads/ad" + index) as Texture2D;
         }
 		
 		return texture;

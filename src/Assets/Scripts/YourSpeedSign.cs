@@ -26,7 +26,7 @@ public class YourSpeedSign : MonoBehaviour {
 			if(SocialManager.Instance != null && speed > SocialManager.Instance.getGameCenterScore(Social.localUser.id, SocialManager.SpeedLimitLBID))
 			{
 				long roundedSpeed = Mathf.RoundToInt(speed);
-				SocialManager.Instance.ReportScore((long)roundedSpeed, SocialManager.SpeedLimitLBID);
+				SocialManager.Instance.ReportScore(roundedSpeed, SocialManager.SpeedLimitLBID);
 
 				if(roundedSpeed >= 100)
 					SocialManager.Instance.UnlockAchievement(AchievementsIds.POWER_KICKER_100);

@@ -33,7 +33,7 @@ public class LevelSelectorController : MonoBehaviour {
 
 	private void Update () {
 		Vector3 nextPos = new Vector3(-10.0f, 0.0f, 0.0f);
-		nextPos = ((float)getCurrentPage()) * nextPos;
+		nextPos = getCurrentPage() * nextPos;
 		
 		transform.localPosition = Vector3.Lerp(transform.localPosition, nextPos, 4.0f * Time.deltaTime);
 	}
@@ -70,7 +70,7 @@ public class LevelSelectorController : MonoBehaviour {
 			}
 			
 			Vector3 itemPos = TopLeftPos;
-			itemPos.x += (float)(i%ITEMS_PER_LINE) * (1 + hOffset);
+			itemPos.x += (i%ITEMS_PER_LINE) * (1 + hOffset);
 			itemPos.y -= ((i / ITEMS_PER_LINE)) * (1 + yOffset);
 	
 			GameObject itemObj = (GameObject)Instantiate(LevelItemPrefab);

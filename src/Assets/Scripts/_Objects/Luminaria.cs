@@ -23,7 +23,7 @@ public class Luminaria : MonoBehaviour {
 		{
 			rigidbody.isKinematic = true;
 			foreach (Transform t in vidros) {
-				(t.transform as Transform).renderer.enabled = false;
+				t.renderer.enabled = false;
 			}
 		}
 	}

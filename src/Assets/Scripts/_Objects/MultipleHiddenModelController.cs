@@ -7,8 +7,8 @@ public class MultipleHiddenModelController : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		Transform argentina = (Transform) transform.parent.FindChild("SoccerPlayerArgentina");
-		Transform brasil = (Transform) transform.parent.FindChild("SoccerPlayerBrazil");
+		Transform argentina = transform.parent.FindChild("SoccerPlayerArgentina");
+		Transform brasil = transform.parent.FindChild("SoccerPlayerBrazil");
 		
 		this.mArgentina =
 			(HiddenModelController) argentina.GetComponent(typeof(HiddenModelController));

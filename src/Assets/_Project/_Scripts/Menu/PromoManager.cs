@@ -257,7 +257,7 @@ public class PromoManager : MonoBehaviour
         if (json.HasField("promo_probability"))
         {
             JSONObject promoPropJson = json.GetField("promo_probability");
-            pProbability = (float)promoPropJson.n;
+            pProbability = promoPropJson.n;
         }
 
         PlayerPrefs.SetInt(PROMO_VERSION_KEY, version);
