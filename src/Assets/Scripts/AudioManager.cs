@@ -93,8 +93,6 @@ public class AudioManager : MonoBehaviour
 
 	public bool IsSoundEnabled ()
 	{
-		int soundEnabled = PlayerPrefs.GetInt(AudioManager.SOUND_ENABLED_KEY, 1);
-		
-		return soundEnabled != 0;
+		return PlayerPrefs.GetInt(AudioManager.SOUND_ENABLED_KEY, 1) != 0;
 	}
 }

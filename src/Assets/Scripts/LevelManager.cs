@@ -697,8 +697,7 @@ public class LevelManager : MonoBehaviour, Level.Observer {
 	{
 		string key = HIGH_SCORE_VALUE_KEY + levelNumber;
 		float value = PlayerPrefs.GetFloat(key, 0f);
-		HighScore highScore = new HighScore(levelNumber, value);
-		return highScore;
+		return new HighScore(levelNumber, value);
 	}
 	
 	public System. Collections.Generic.List<HighScore> GetHighScores()
@@ -707,8 +706,7 @@ public class LevelManager : MonoBehaviour, Level.Observer {
 		
 		for(int i = 0; i < Application.levelCount; i++)
 		{
-			HighScore highScore = GetHighScore(i);
-			scores.Add(highScore);
+			scores.Add(GetHighScore(i));
 		}
 		
 		return scores;

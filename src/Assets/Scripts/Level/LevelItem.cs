@@ -118,8 +118,7 @@ public class LevelItem : Clickable {
 	{
 		lockedTextureObject.renderer.enabled = true;
 
-		var tex = Strings.LoadLocalizedResource(POINTS_LOCK_THUMB, typeof(Texture2D)) as Texture2D;		
-		lockedTextureObject.renderer.material.mainTexture = tex;
+		lockedTextureObject.renderer.material.mainTexture = Strings.LoadLocalizedResource(POINTS_LOCK_THUMB, typeof(Texture2D)) as Texture2D;
 	}
 	
 	void OnDestroy() {

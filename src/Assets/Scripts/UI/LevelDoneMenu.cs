@@ -392,8 +392,7 @@ public class LevelDoneMenu : HudMenu<LevelManager.MenuResult> {
         if( scorePointsFont == null ) {
             // get the font name
             string fontName = successSkin.font.name;
-            string localizedName = fontName;
-            font = Resources.Load( "Fonts/" + localizedName, typeof( Font ) ) as Font;
+            font = Resources.Load( "Fonts/" + fontName, typeof( Font ) ) as Font;
             if( font == null ) {
                 font = defaultFont;
             }

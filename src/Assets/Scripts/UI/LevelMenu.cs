@@ -265,10 +265,8 @@ public class LevelMenu : HudMenu<LevelManager.MenuResult> {
         GUIStyle highScoreStyle = skin.GetStyle( "HighScoreLabel" );
         GUIStyle scoreStyle = skin.GetStyle( "ScoreLabel" );
 
-        string localizedName = fontName;
-        highScoreStyle.font = Resources.Load( "Fonts/" + localizedName, typeof( Font ) ) as Font; 
-        localizedName = fontName;
-        scoreStyle.font = Resources.Load( "Fonts/" + localizedName, typeof( Font ) ) as Font;
+        highScoreStyle.font = Resources.Load( "Fonts/" + fontName, typeof( Font ) ) as Font; 
+        scoreStyle.font = Resources.Load( "Fonts/" + fontName, typeof( Font ) ) as Font;
 
         if( ImageScale < 0.75f ) {
             highScoreStyle.fontSize = 20;

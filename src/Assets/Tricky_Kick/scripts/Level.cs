@@ -241,8 +241,7 @@ public class Level : MonoBehaviour
     private void SetGoals()
     {
         GameObject[] goals = GameObject.FindGameObjectsWithTag("Goal");
-        int goalsLength = goals.Length;
-        Goals = new List<Goal>(goalsLength);
+        Goals = new List<Goal>(goals.Length);
         foreach (GameObject goalObj in goals)
         {
             Goal goalComp = goalObj.GetComponentInChildren<Goal>();
@@ -553,7 +552,6 @@ public class Level : MonoBehaviour
         int primaryGoals = 0;
 
         GameObject[] goals = GameObject.FindGameObjectsWithTag("Goal");
-        int goalsLength = goals.Length;
 
         int pts = 0;
         string listAsString = string.Empty;
@@ -597,9 +595,7 @@ public class Level : MonoBehaviour
     private int getTrickyShotCount()
     {
         string trickyShotCountKey = "com.ralmetec.tricky.trickyshots";
-        int pastTrickyShotCount = PlayerPrefs.GetInt(trickyShotCountKey, 0);
-
-        return pastTrickyShotCount;
+        return PlayerPrefs.GetInt(trickyShotCountKey, 0);
     }
 
     public void listDuplicatedGoals()

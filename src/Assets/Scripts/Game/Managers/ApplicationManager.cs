@@ -97,8 +97,7 @@ public class ApplicationManager : MonoBehaviour
 
 	public bool isPaused()
 	{
-		float epsilon = 0.0f;
-		if (Mathf.Approximately(Time.timeScale, epsilon))
+		if (Mathf.Approximately(Time.timeScale, 0.0f))
 			return true;
 		else
 			return false;

@@ -271,8 +271,7 @@ public class PromoManager : MonoBehaviour
 
     public int GetVersion()
     {
-        int version = PlayerPrefs.GetInt(PROMO_VERSION_KEY, -1);
-        return version;
+        return PlayerPrefs.GetInt(PROMO_VERSION_KEY, -1);
     }
 
     public string GetPromoUrl()
@@ -293,8 +292,7 @@ public class PromoManager : MonoBehaviour
 
     public int GetClickedPromoVersion()
     {
-        int version = PlayerPrefs.GetInt(PROMO_VERSION_CLICK_KEY, -1);
-        return version;
+        return PlayerPrefs.GetInt(PROMO_VERSION_CLICK_KEY, -1);
     }
 
     public void SetClickedPromoVersion()
@@ -307,8 +305,7 @@ public class PromoManager : MonoBehaviour
 
     public float GetProbability(float defaultValue)
     {
-        float prob = PlayerPrefs.GetFloat(PROMO_PROBABILITY_KEY, defaultValue);
-        return prob;
+        return PlayerPrefs.GetFloat(PROMO_PROBABILITY_KEY, defaultValue);
     }
 
     public bool IsPromoClickDisabled()
@@ -317,14 +314,12 @@ public class PromoManager : MonoBehaviour
     }
     public string GetMenuFileUrl()
     {
-		string result = null;
-		return result;
+		return null;
     }
 
     public string GetLevelFileUrl()
     {
-		string result = null;
-        return result;
+        return null;
     }
 	
 	public static void LogNative(string message)

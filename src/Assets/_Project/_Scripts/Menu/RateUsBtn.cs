@@ -139,8 +139,7 @@ public class RateUsBtn : MonoBehaviour
 	
 	private int getClickedPromoVersion()
 	{
-		int version = PromoManager.Instance.GetClickedPromoVersion();
-		return version;
+		return PromoManager.Instance.GetClickedPromoVersion();
 	}
 	
 	private void setPanelState(PanelStateEnum newState)

@@ -33,8 +33,7 @@ public class SoundMenu : MonoBehaviour
 	{
 		if(fadeOut)
 		{
-            float volumeSpeed = fadeSpeed;
-            audio.volume += -volumeSpeed * Time.deltaTime;
+            audio.volume += -fadeSpeed * Time.deltaTime;
             if (audio.volume <= 0)
             {
                 audio.volume = 0;
@@ -43,8 +42,7 @@ public class SoundMenu : MonoBehaviour
 		}
 		else if(fadeIn)
 		{
-            float volumeSpeed = fadeSpeed;
-            audio.volume += volumeSpeed * Time.deltaTime;
+            audio.volume += fadeSpeed * Time.deltaTime;
             if (audio.volume >= 0.75f)
             {
                 audio.volume = 0.75f;
