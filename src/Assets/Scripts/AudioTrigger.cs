@@ -9,7 +9,7 @@ public class AudioTrigger : MonoBehaviour {
     
     void notifyCollisionToParent(Collision collision)
 	{
-		for(Transform parent = transform.parent; parent != null; parent = parent.transform.parent)
+		for(Transform parent = transform.parent; parent != null; parent = parent.parent)
 		{
 			AudioPlayer player = parent.GetComponent<AudioPlayer>();
 			if(player != null)

@@ -11,13 +11,13 @@ public class CollisionAudioChild : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (this.transform.transform.parent != other.transform.transform.parent) 
+		if (this.transform.parent != other.transform.parent) 
 			this.ParentAudio.ExecuteTrigger(other);
 	}
 
 	void OnCollisionEnter(Collision collision)
 	{
-		if (this.transform.transform.parent != collision.gameObject.transform.transform.parent) 
+		if (this.transform.parent != collision.gameObject.transform.parent) 
 			this.ParentAudio.ExecuteCollision(collision);
 	}
 }

@@ -700,9 +700,9 @@ public class LevelManager : MonoBehaviour, Level.Observer {
 		return new HighScore(levelNumber, value);
 	}
 	
-	public System. Collections.Generic.List<HighScore> GetHighScores()
+	public System.Collections.Generic.List<HighScore> GetHighScores()
 	{
-		System. Collections.Generic.List<HighScore> scores = new System. Collections.Generic.List<HighScore>();
+		System.Collections.Generic.List<HighScore> scores = new System.Collections.Generic.List<HighScore>();
 		
 		for(int i = 0; i < Application.levelCount; i++)
 		{
@@ -718,7 +718,7 @@ public class LevelManager : MonoBehaviour, Level.Observer {
 	public long GetGlobalHighScore()
 	{
 		long sum = 0;
-		System. Collections.Generic.List<HighScore> highScores = GetHighScores();
+		System.Collections.Generic.List<HighScore> highScores = GetHighScores();
 		
 		foreach(HighScore score in highScores) {
 			sum += Mathf.RoundToInt(score.ScoreValue);
